@@ -61,8 +61,8 @@ namespace syroRex
             // The 32-bit list above is read first because flag64bit is still false at that point.
             if (bool64BitOs())
             {
-                // This must be set before the second read. GetRegKeysCollection picks the 64-bit
-                // view from this flag, so the same path reads the other view.
+                // This must be set before the second read. GetRegKeysCollection and GetEachProdValue
+                // pick the 64-bit view from this flag, so the same path reads the other view.
                 flag64bit = true;
 
                 string aspenProdRegistry64 = "SOFTWARE\\BelneLia\\Setup\\Products";
@@ -209,9 +209,9 @@ namespace syroRex
         string GetEachProdValue(string pathToSpecificProd, string KeyName)
         {
             RegistryKey prodInfoKey = null;
-            // Values are always read through the 32-bit view. A missing subkey leaves prodInfoKey
-            // null, and the resulting exception is caught here and gives null.
-            prodInfoKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(pathToSpecificProd, true);
+            // Values are read through the same view as the key names (see flag64bit). A missing
+            // subkey leaves prodInfoKey null, and the resulting exception is caught here and gives null.
+            prodInfoKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, flag64bit ? RegistryView.Registry64 : RegistryView.Registry32).OpenSubKey(pathToSpecificProd, true);
 
             try
             {
