@@ -98,6 +98,8 @@ namespace syroRex
             RegistryKey subkeyContainsProd = UninstallKey.OpenSubKey(prodRegistry);
 
             lstProd = GetProductList(subkeyContainsProd, lstProd);
+            subkeyContainsProd?.Dispose();
+            UninstallKey.Dispose();
 
             return lstProd;
         }
@@ -151,9 +153,6 @@ namespace syroRex
                 // add the requirement to this product
                 if(!string.IsNullOrEmpty(ReqBy))
                 {
-                    // This is set even if the product is dropped by the check below, and it still
-                    // switches the ordering.
-                    dependency = true;
                     // The value is a comma-separated list of product key names. Empty pieces, as
                     // in "A,,B" or a trailing comma, are skipped.
                     foreach (string each in ReqBy.Split(',').ToList())
@@ -169,6 +168,8 @@ namespace syroRex
                 if (!string.IsNullOrEmpty(ol.AspenTitle) && !string.IsNullOrEmpty(ol.ProductVersion))
                 {
                     lstAspenProductsInstalled.Add(ol);
+                    // Only a kept product's requirements switch the ordering below.
+                    dependency |= ol.RequiredBy.Count > 0;
                 }
             }
 
@@ -211,7 +212,8 @@ namespace syroRex
             RegistryKey prodInfoKey = null;
             // Values are read through the same view as the key names (see flag64bit). A missing
             // subkey leaves prodInfoKey null, and the resulting exception is caught here and gives null.
-            prodInfoKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, flag64bit ? RegistryView.Registry64 : RegistryView.Registry32).OpenSubKey(pathToSpecificProd, true);
+            RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, flag64bit ? RegistryView.Registry64 : RegistryView.Registry32);
+            prodInfoKey = baseKey.OpenSubKey(pathToSpecificProd, true);
 
             try
             {
@@ -223,6 +225,11 @@ namespace syroRex
             catch (Exception)
             {
                 return null;
+            }
+            finally
+            {
+                prodInfoKey?.Dispose();
+                baseKey.Dispose();
             }
         }
     }
