@@ -47,11 +47,11 @@ namespace DorviLin.Tests
                 vm.IsAllSelected = false;
                 Assert.DoesNotContain(vm.IxreRioProducts, prod => prod.IsSelected);
 
-                vm.SortIxreRioProcutsByVersion();
+                vm.SortIxreRioProductsByVersion();
                 Assert.Equal(new[] { "B", "C", "A" }, vm.IxreRioProducts.Select(prod => prod.AspenTitle));
-                vm.SortIxreRioProcutsByProductVersion();
+                vm.SortIxreRioProductsByProductVersion();
                 Assert.Equal(new[] { "C", "A", "B" }, vm.IxreRioProducts.Select(prod => prod.AspenTitle));
-                vm.SortIxreRioProcutsByProductName();
+                vm.SortIxreRioProductsByProductName();
                 Assert.Equal(new[] { "A", "B", "C" }, vm.IxreRioProducts.Select(prod => prod.AspenTitle));
             }
         }
@@ -76,9 +76,9 @@ namespace DorviLin.Tests
                 Assert.Equal(new[] { "Removable", "Unknown" }, vm.IxreRioProducts.Select(prod => prod.AspenTitle));
                 Assert.Equal(ViewPage.summary, vm.CurPage);
                 var run = Stopwatch.StartNew();
-                while (vm.IsUnisntallInProgress && run.Elapsed.TotalSeconds < 60)
+                while (vm.IsUninstallInProgress && run.Elapsed.TotalSeconds < 60)
                     Thread.Sleep(100);
-                Assert.False(vm.IsUnisntallInProgress);
+                Assert.False(vm.IsUninstallInProgress);
                 Assert.Equal(new[] { ProductStatus.Successful, ProductStatus.Failed }, vm.IxreRioProducts.Select(prod => prod.CurrentProductStatus).ToArray());
                 // Mono's registry lists the keys anew from its files, where msiexec deleted the first product.
                 Assert.Equal(new[] { "Kept" }, new ViewModel().IxreRioProducts.Select(prod => prod.AspenTitle));

@@ -97,13 +97,13 @@ namespace syroRex
                     switch (headerText)
                     {
                         case "ixreRio Version":
-                            _vm.SortIxreRioProcutsByVersion();
+                            _vm.SortIxreRioProductsByVersion();
                             break;
                         case "Product Name":
-                            _vm.SortIxreRioProcutsByProductName();
+                            _vm.SortIxreRioProductsByProductName();
                             break;
                         case "Product Version":
-                            _vm.SortIxreRioProcutsByProductVersion();
+                            _vm.SortIxreRioProductsByProductVersion();
                             break;
                     }
                 }
@@ -122,7 +122,7 @@ namespace syroRex
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             //If uninstallation in progress, provide message to user that uninstall is in progress and ignore the request to exit application.
-            if (_vm.IsUnisntallInProgress)
+            if (_vm.IsUninstallInProgress)
             {
                 System.Windows.MessageBox.Show(Global.GetString("UninstallInProgressMsg"), Global.GetString("AppTitle"), MessageBoxButton.OK, MessageBoxImage.Hand);
                 // Cancelling keeps the window open while removal runs, and the return skips the

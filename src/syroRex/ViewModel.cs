@@ -23,7 +23,7 @@ namespace syroRex
 
         ViewPage _curPage;
         bool _isAllSelected;
-        bool _isUnisntallInProgress;
+        bool _isUninstallInProgress;
         bool _isRebootRequested;
         BackgroundWorker _uninstallWorker;
 
@@ -36,8 +36,8 @@ namespace syroRex
         public ViewModel()
         {
             var products = new findProducts();
-            IxreRioProducts = new ObservableCollection<ixreRioproduct>(products.Lst32ixreRioproductss);
-            foreach (ixreRioproduct prod in products.Lst64ixreRioproductss)
+            IxreRioProducts = new ObservableCollection<ixreRioproduct>(products.Lst32ixreRioproducts);
+            foreach (ixreRioproduct prod in products.Lst64ixreRioproducts)
             {
                 // A product that both views hold is listed once, as its 32-bit entry.
                 if (!IxreRioProducts.Any(listed => listed.InstalledProductCode == prod.InstalledProductCode))
@@ -48,9 +48,9 @@ namespace syroRex
             }
 
             CmdNext = new RelayCommand(p => CurPage == ViewPage.InstalledProducts && IxreRioProducts.Any(prod => prod.IsSelected), p => UninstallSelected());
-            CmdCancel = new RelayCommand(p => IsUnisntallInProgress, p => { if (Confirm("CancelConfirm")) _uninstallWorker.CancelAsync(); });
-            CmdClose = new RelayCommand(p => !IsUnisntallInProgress, p => { if (Confirm("CloseConfirm")) Application.Current.MainWindow.Close(); });
-            CmdRebootRequest = new RelayCommand(p => IsRebootRequested && !IsUnisntallInProgress, p => Process.Start("shutdown.exe", "/r /t 0"));
+            CmdCancel = new RelayCommand(p => IsUninstallInProgress, p => { if (Confirm("CancelConfirm")) _uninstallWorker.CancelAsync(); });
+            CmdClose = new RelayCommand(p => !IsUninstallInProgress, p => { if (Confirm("CloseConfirm")) Application.Current.MainWindow.Close(); });
+            CmdRebootRequest = new RelayCommand(p => IsRebootRequested && !IsUninstallInProgress, p => Process.Start("shutdown.exe", "/r /t 0"));
             CmdOpenURL = new RelayCommand(p => p != null && _links.ContainsKey(p.ToString()), p => Process.Start(Global.GetString(_links[p.ToString()])));
         }
     #endregion constructor
@@ -92,10 +92,10 @@ namespace syroRex
             }
         }
 
-        public bool IsUnisntallInProgress
+        public bool IsUninstallInProgress
         {
-            get { return _isUnisntallInProgress; }
-            private set { _isUnisntallInProgress = value; OnPropertyChanged("IsUnisntallInProgress"); }
+            get { return _isUninstallInProgress; }
+            private set { _isUninstallInProgress = value; OnPropertyChanged("IsUninstallInProgress"); }
         }
 
         public bool IsRebootRequested
@@ -106,17 +106,17 @@ namespace syroRex
     #endregion properties
 
     #region sorting
-        public void SortIxreRioProcutsByProductName()
+        public void SortIxreRioProductsByProductName()
         {
             ShowProducts(IxreRioProducts.OrderBy(prod => prod.AspenTitle));
         }
 
-        public void SortIxreRioProcutsByVersion()
+        public void SortIxreRioProductsByVersion()
         {
             ShowProducts(IxreRioProducts.OrderBy(prod => prod.AspenVersion));
         }
 
-        public void SortIxreRioProcutsByProductVersion()
+        public void SortIxreRioProductsByProductVersion()
         {
             ShowProducts(IxreRioProducts.OrderBy(prod => prod.ProductVersion));
         }
@@ -140,13 +140,13 @@ namespace syroRex
             foreach (ixreRioproduct prod in IxreRioProducts)
                 prod.CurrentProductStatus = ProductStatus.Ready;
             CurPage = ViewPage.summary;
-            IsUnisntallInProgress = true;
+            IsUninstallInProgress = true;
 
             _uninstallWorker = new BackgroundWorker { WorkerSupportsCancellation = true };
             _uninstallWorker.DoWork += UninstallProducts;
             _uninstallWorker.RunWorkerCompleted += (sender, e) =>
             {
-                IsUnisntallInProgress = false;
+                IsUninstallInProgress = false;
                 if (IsRebootRequested && Confirm("RebootMess"))
                     CmdRebootRequest.Execute(true);
             };

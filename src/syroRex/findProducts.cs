@@ -22,7 +22,7 @@ namespace syroRex
 
         private ObservableCollection<ixreRioproduct> _lst64ixreRioproducts = new ObservableCollection<ixreRioproduct>();
 
-        public ObservableCollection<ixreRioproduct> Lst32ixreRioproductss
+        public ObservableCollection<ixreRioproduct> Lst32ixreRioproducts
         {
             get
             {
@@ -35,7 +35,7 @@ namespace syroRex
             }
         }
 
-        public ObservableCollection<ixreRioproduct> Lst64ixreRioproductss
+        public ObservableCollection<ixreRioproduct> Lst64ixreRioproducts
         {
             get
             {
