@@ -84,22 +84,22 @@ namespace syroRex
         ObservableCollection<string> GetRegKeysCollection(string prodRegistry)
         {
             ObservableCollection<string> lstProd = new ObservableCollection<string>();
-            RegistryKey UninstallKey = null;
+            RegistryKey baseKey = null;
 
-            if ((flag64bit == false))
+            if (!flag64bit)
             {
-                UninstallKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+                baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
             }
             else
             {
-                UninstallKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+                baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
             }
 
-            RegistryKey subkeyContainsProd = UninstallKey.OpenSubKey(prodRegistry);
+            RegistryKey subkeyContainsProd = baseKey.OpenSubKey(prodRegistry);
 
             lstProd = GetProductList(subkeyContainsProd, lstProd);
             subkeyContainsProd?.Dispose();
-            UninstallKey.Dispose();
+            baseKey.Dispose();
 
             return lstProd;
         }
@@ -140,13 +140,13 @@ namespace syroRex
 
             foreach (string keyName in lstAspenProd)
             {
-                var ol = new ixreRioproduct();
-                ol.AspenTitle = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ATProductTitle");
-                ol.AspenVersion = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ATProductVersion");
-                ol.ProductVersion = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ProductVersion");
-                ol.InstalledProductCode = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ProductCode");
-                ol.InstallDate = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "AspenInstallDate");
-                ol.ProductPrefix = keyName;
+                var prod = new ixreRioproduct();
+                prod.AspenTitle = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ATProductTitle");
+                prod.AspenVersion = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ATProductVersion");
+                prod.ProductVersion = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ProductVersion");
+                prod.InstalledProductCode = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "ProductCode");
+                prod.InstallDate = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "AspenInstallDate");
+                prod.ProductPrefix = keyName;
 
                 string ReqBy = GetEachProdValue(aspenProdRegistry + "\\" + keyName, "RequiredBy");
 
@@ -155,39 +155,39 @@ namespace syroRex
                 {
                     // The value is a comma-separated list of product key names. Empty pieces, as
                     // in "A,,B" or a trailing comma, are skipped.
-                    foreach (string each in ReqBy.Split(',').ToList())
+                    foreach (string each in ReqBy.Split(','))
                     {
                         if (!string.IsNullOrEmpty(each))
                         {
-                            ol.RequiredBy.Add(each);
+                            prod.RequiredBy.Add(each);
                         }
                     }
                 }
 
                 // check ProtuctVersion null to unsure it's the real product
-                if (!string.IsNullOrEmpty(ol.AspenTitle) && !string.IsNullOrEmpty(ol.ProductVersion))
+                if (!string.IsNullOrEmpty(prod.AspenTitle) && !string.IsNullOrEmpty(prod.ProductVersion))
                 {
-                    lstAspenProductsInstalled.Add(ol);
+                    lstAspenProductsInstalled.Add(prod);
                     // Only a kept product's requirements switch the ordering below.
-                    dependency |= ol.RequiredBy.Count > 0;
+                    dependency |= prod.RequiredBy.Count > 0;
                 }
             }
 
-            var lstProductsOrdered = new ObservableCollection<ixreRioproduct>();
+            ObservableCollection<ixreRioproduct> lstProductsOrdered;
 
             if (dependency)
             {
-                foreach (ixreRioproduct prodByRange in lstAspenProductsInstalled)
+                foreach (ixreRioproduct prod in lstAspenProductsInstalled)
                 {
-                    if (prodByRange.RequiredBy.Count > 0)
+                    if (prod.RequiredBy.Count > 0)
                     {
-                        foreach (string reqproduct in prodByRange.RequiredBy)
+                        foreach (string reqproduct in prod.RequiredBy)
                         {
                             // Only a requirer that is itself among the kept products locks this
                             // one, and a single match is enough.
                             if (lstAspenProductsInstalled.Any(prop => prop.ProductPrefix.Equals(reqproduct)))
                             {
-                                prodByRange.IsEnabled = false;
+                                prod.IsEnabled = false;
                                 break;
                             }
                         }
@@ -196,31 +196,29 @@ namespace syroRex
 
                 // OrderBy on a bool puts false first, so products with no RequiredBy entries come
                 // before the rest. The sort is stable, so each group keeps its enumeration order.
-                lstProductsOrdered = new ObservableCollection<ixreRioproduct>(lstAspenProductsInstalled.OrderBy(ixreRioproduct => ixreRioproduct.RequiredBy.Count>0));
+                lstProductsOrdered = new ObservableCollection<ixreRioproduct>(lstAspenProductsInstalled.OrderBy(prod => prod.RequiredBy.Count>0));
             }
             else
             {
                 // When no product has a RequiredBy value, the list is sorted by title.
-                lstProductsOrdered = new ObservableCollection<ixreRioproduct>(lstAspenProductsInstalled.OrderBy(ixreRioproduct => ixreRioproduct.AspenTitle));
+                lstProductsOrdered = new ObservableCollection<ixreRioproduct>(lstAspenProductsInstalled.OrderBy(prod => prod.AspenTitle));
             }
 
             return lstProductsOrdered;
         }
 
-        string GetEachProdValue(string pathToSpecificProd, string KeyName)
+        string GetEachProdValue(string pathToSpecificProd, string valueName)
         {
-            RegistryKey prodInfoKey = null;
             // Values are read through the same view as the key names (see flag64bit). A missing
             // subkey leaves prodInfoKey null, and the resulting exception is caught here and gives null.
             RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, flag64bit ? RegistryView.Registry64 : RegistryView.Registry32);
-            prodInfoKey = baseKey.OpenSubKey(pathToSpecificProd, true);
+            RegistryKey prodInfoKey = baseKey.OpenSubKey(pathToSpecificProd, true);
 
             try
             {
                 // Convert.ToString turns an absent value into an empty string. Both that and null
                 // fail the IsNullOrEmpty checks.
-                string theValue = Convert.ToString(prodInfoKey.GetValue(KeyName));
-                return theValue;
+                return Convert.ToString(prodInfoKey.GetValue(valueName));
             }
             catch (Exception)
             {
