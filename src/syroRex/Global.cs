@@ -17,8 +17,7 @@ namespace syroRex
             {
                 return string.Empty;
             }
-            string str = RM.GetString(key);
-            return str;
+            return RM.GetString(key);
         }
 
         public static ResourceManager RM

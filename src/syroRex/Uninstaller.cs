@@ -51,7 +51,7 @@ namespace syroRex
         {
             // The link's visible text, e.g. "Support Center", is the command argument, so changing
             // the text in the XAML changes what is passed.
-            string strURL = (sender as TextBlock).Text.ToString();
+            string strURL = (sender as TextBlock).Text;
             if (_vm.CmdOpenURL.CanExecute(strURL))
                 _vm.CmdOpenURL.Execute(strURL);
         }
