@@ -19,7 +19,7 @@ namespace syroRex
                 throw new InvalidOperationException("The target must be Brush");
 
             if (value.GetType() != typeof(ProductStatus))
-                throw new Exception("value passed in must be MainMsgType");
+                throw new Exception("value passed in must be ProductStatus");
 
             // Ready, inProgress, Cancelled and any other status stay black; only the three
             // outcomes below get their own color.

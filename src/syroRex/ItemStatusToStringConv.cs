@@ -19,7 +19,7 @@ namespace syroRex
 
             // The value must be exactly a ProductStatus, and any other type throws.
             if (value.GetType() != typeof(ProductStatus))
-                throw new Exception("value passed in must be UpdateState");
+                throw new Exception("value passed in must be ProductStatus");
 
             // A status not handled below, including a value outside the enum, shows as an empty
             // string.
